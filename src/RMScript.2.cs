@@ -87,9 +87,7 @@ public partial class RMScript : RandomMap {
 
 		// Create a condition that prevents spawning if we have too many spawned troops
 		if (MaintainCount > 0) {
-			// This uses "<=" here but "<" in Core_MakeCampAtLoc, so at the same MaintainCount the
-			// in-area camps keep one more troop alive.
-			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
 		}
 
 		// Create a condition that prevents spawning while the required quest var is set

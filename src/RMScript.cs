@@ -181,7 +181,7 @@ public partial class RMScript : RandomMap
     private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, bool ignoreAI)
     {
         // j numbers the areas consecutively over the players that are kept, so after a skipped
-        // player the area name no longer matches the player index i.
+        // player an area's name differs from its player's index; the centre flag follows the name.
         int j = 1;
         float len = AreaTilesToFraction(tiles);
         // Index 0 is never given an area. With ignoreAI, only human players get one, and
@@ -209,7 +209,7 @@ public partial class RMScript : RandomMap
             a.SetQuest(true);
                 a.Build();
 
-            SetQuestTargetPlaceAtCenter("Player" + i, true);
+            SetQuestTargetPlaceAtCenter("Player" + (j - 1), true);
 
         }
     }
