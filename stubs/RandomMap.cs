@@ -202,8 +202,7 @@ public class RandomMap {
 		var scenario = XDocument.Load(file).Root;
 		m_MapMeters = (float)scenario.Attribute("size");
 		foreach (var element in scenario.Elements("area")) {
-			var area = new Area((string)element.Attribute("name")) { X = (float)element.Attribute("x"), Z = (float)element.Attribute("z") };
-			m_Areas[area.Name] = area;
+			new Area((string)element.Attribute("name")) { X = (float)element.Attribute("x"), Z = (float)element.Attribute("z") }.Build();
 		}
 		m_ExternObjects = scenario.Elements("object").ToList();
 	}
