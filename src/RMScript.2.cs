@@ -15,6 +15,7 @@ public partial class RMScript : RandomMap {
 
 		// Track triggerID tied to each subCamp
 		var forceCompleteTriggerID = -1;
+		var loopTriggerID = -1;
 		var campSpawnTriggerID = -1;
 
 		// Create a dummy army just so we can deploy units - this army is never visible
@@ -60,16 +61,16 @@ public partial class RMScript : RandomMap {
 		if (!string.IsNullOrEmpty(strTargetLoc)) {
 			if (bForceArmy) {
 				var loopTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_LOOP";
-				CreateTrigger(loopTag, false, false, true);
+				loopTriggerID = CreateTrigger(loopTag, false, false, true);
 				// The loop re-issues the move order every 19 seconds, regardless of any delay
-				// value. Note that its ID is not kept, so the move trigger is not linked to it.
+				// value. Its ID is passed to the move below, which links the two.
 				TriggerCondition_Timer(19);
 				TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst);
 			}
 
 			var forceCompleteTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_MOVE";
 			forceCompleteTriggerID = CreateTrigger(forceCompleteTag, false, false);
-			TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst);
+			TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst, loopTriggerID);
 		}
 
 		// Create the trigger that does the heavy lifting
