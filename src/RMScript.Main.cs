@@ -14,7 +14,7 @@ public partial class RMScript : RandomMap {
 		string strLastObjectLoc = null;
 
 		// Track triggerID tied to each subCamp
-		var forceCompleteTriggerID = -1;
+		var campMoveTriggerID = -1;
 		var loopTriggerID = -1;
 		var campSpawnTriggerID = -1;
 
@@ -68,8 +68,8 @@ public partial class RMScript : RandomMap {
 				TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst);
 			}
 
-			var forceCompleteTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_MOVE";
-			forceCompleteTriggerID = CreateTrigger(forceCompleteTag, false, false);
+			var campMoveTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_MOVE";
+			campMoveTriggerID = CreateTrigger(campMoveTag, false, false);
 			TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst, loopTriggerID);
 		}
 
@@ -106,8 +106,8 @@ public partial class RMScript : RandomMap {
 		TriggerEffect_ArmyDeploy(playerID, deploymentArmyID, strDeployUnit, strLastObjectLoc, 1, "true");
 
 		// Create the effect that starts the camp movement
-		if (forceCompleteTriggerID > -1) {
-			TriggerEffect_FireEvent(forceCompleteTriggerID);
+		if (campMoveTriggerID > -1) {
+			TriggerEffect_FireEvent(campMoveTriggerID);
 		}
 
 		// Create the headstart trigger
@@ -136,7 +136,7 @@ public partial class RMScript : RandomMap {
 		string strLastObjectLoc = null;
 
 		// Track triggerID tied to each subCamp
-		var forceCompleteTriggerID = -1;
+		var loopTriggerID = -1;
 		var campMoveTriggerID = -1;
 		var campSpawnTriggerID = -1;
 		var spawnArmyID = -1;
@@ -191,15 +191,15 @@ public partial class RMScript : RandomMap {
 		if (!string.IsNullOrEmpty(strTargetLoc)) {
 			if (bForceArmy) {
 				var loopTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_LOOP";
-				forceCompleteTriggerID = CreateTrigger(loopTag, false, false, true);
+				loopTriggerID = CreateTrigger(loopTag, false, false, true);
 				TriggerCondition_Timer(nLoopDelay);
 				TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst);
 			}
 
-			var forceCompleteTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_MOVE";
-			campMoveTriggerID = CreateTrigger(forceCompleteTag, false, false);
+			var campMoveTag = $"{strTrackingTag}{m_CurrentCampIndex}_TRIGGER_MOVE";
+			campMoveTriggerID = CreateTrigger(campMoveTag, false, false);
 			// The loop trigger's ID is passed to the move, and stays -1 when bForceArmy is false.
-			TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst, forceCompleteTriggerID);
+			TriggerEffect_ArmyMove(playerID, deploymentArmyID, strTargetLoc, strSpawnFromConst, loopTriggerID);
 		}
 
 		// Create the trigger that does the heavy lifting
@@ -278,10 +278,10 @@ public partial class RMScript : RandomMap {
 		var questAvoidTag = "quest target constraint";
 		var questAvoidConst = new ClassDistanceConstraint(questAvoidTag, questTargetClass, avoidBuffer);
 
-		var retryCount = 0f;
+		var clusterDistance = 0f;
 		// Quest targets are placed before UtilsGT_Init and PostInitSetup, so later objects added
 		// to questTargetClass can avoid them.
-		PlaceExternalObjects(questTargetClass, retryCount);
+		PlaceExternalObjects(questTargetClass, clusterDistance);
 
 		UtilsGT_Init();
 
@@ -365,14 +365,14 @@ public partial class RMScript : RandomMap {
 			var wallBlockerEdgeConst = new EdgeDistanceConstraint("CONSTRAIN_MAZE_EDGE", player2Area, 10f);
 			var wallBlockerClassConst = new ClassDistanceConstraint("CONSTRAIN_MAZE_CLASS", wallBlockerClass, 20f);
 			for(var i = 0; i <= 12; i++) {
-				var randUnitCount = RandInt(1, 4);
-				// The unit count and armor count always add up to 6. A roll of 1..4 therefore
-				// yields between 5 and 2 units per group, and the loop places 13 groups.
-				var randArmorCount = 6 - randUnitCount;
-				var randUnitType = UtilsCH_GetCivUnitBuiltBy_INF01(m_EnemyPlayerID, 1, randUnitCount);
+				var randMaxAge = RandInt(1, 4);
+				// The highest age asked for and the unit count always add up to 6. A roll of 1..4
+				// therefore yields between 5 and 2 units per group, and the loop places 13 groups.
+				var randUnitCount = 6 - randMaxAge;
+				var randUnitType = UtilsCH_GetCivUnitBuiltBy_INF01(m_EnemyPlayerID, 1, randMaxAge);
 				var randHordeObjTag = $"OBJ_{i}";
 				var randHordeObj = new ObjectDef(randHordeObjTag);
-				randHordeObj.AddItem(randUnitType, randArmorCount, 5);
+				randHordeObj.AddItem(randUnitType, randUnitCount, 5);
 				randHordeObj.AddToClass(wallBlockerClass);
 				randHordeObj.AddConstraint(wallBlockerEdgeConst);
 				randHordeObj.AddConstraint(wallBlockerClassConst);
@@ -547,8 +547,8 @@ public partial class RMScript : RandomMap {
 			// The resource grant lives in its own trigger, which is switched off here so it only
 			// fires when the dock's deploy trigger fires it. Left active, it would pay out at game
 			// start.
-			var effectIndex = UtilsCT_GrantResources(m_HumanPlayerID, 0f, 300f, 0f, 0f, 0f);
-			SwitchToTrigger(effectIndex);
+			var grantTriggerID = UtilsCT_GrantResources(m_HumanPlayerID, 0f, 300f, 0f, 0f, 0f);
+			SwitchToTrigger(grantTriggerID);
 			SetTriggerActive(false);
 
 			strShipAmount = "3";
@@ -557,7 +557,7 @@ public partial class RMScript : RandomMap {
 			// following FireEvent an effect of that trigger, so resources arrive together with the
 			// fishing boats.
 			SwitchToTrigger(Setup_GiveUnit(randShipType, strShipAmount, nDockIndex, nMaxDocks, strSpawnLoc));
-			TriggerEffect_FireEvent(effectIndex);
+			TriggerEffect_FireEvent(grantTriggerID);
 		} else if (nBenefit > 0) {
 			Setup_SpeedBoost(m_TransportUnitType, nTransportArmyID, nDockIndex, nMaxDocks, 6);
 		}
@@ -568,12 +568,12 @@ public partial class RMScript : RandomMap {
 
 	private void Setup_SpeedBoost(string strUnitType, int nTransportArmyID, int nDockIndex, int nMaxDocks, float nBoostValue)
 	{
-		var boateSpeedUpVarTag = $"DOCK_{nDockIndex}_CONVERTED";
+		var dockConversionTag = $"DOCK_{nDockIndex}_CONVERTED";
 		var boatSpeedDownTriggerTag = $"DEBOOST_DOCK_{nDockIndex}";
 		var boatSpeedDownTriggerID = CreateTrigger(boatSpeedDownTriggerTag, false, true, false, 4, false, false);
 			// This runs once the dock's quest var reaches 2, which another dock's boost trigger
 			// sets. Claiming a different dock therefore reverses this dock's speed gain.
-			TriggerCondition_QuestVarCheck(boateSpeedUpVarTag, "==", 2);
+			TriggerCondition_QuestVarCheck(dockConversionTag, "==", 2);
 
 		var negativeSpeedBoost = nBoostValue * -1f;
 		TriggerEffect_ModifyProtounit(m_HumanPlayerID, strUnitType, ModifyProtoUnitFields.Speed, negativeSpeedBoost);
@@ -589,11 +589,11 @@ public partial class RMScript : RandomMap {
 		// This condition and the loop below attach to the boost trigger, because CreateTrigger
 		// makes the newest trigger current. Claiming this dock (var 1) marks every other dock as
 		// 2, which disables their rewards and fires their debuff/convert triggers.
-		TriggerCondition_QuestVarCheck(boateSpeedUpVarTag, "==", 1);
+		TriggerCondition_QuestVarCheck(dockConversionTag, "==", 1);
 		for(var i = 1; i <= nMaxDocks; i++) {
 			if (i != nDockIndex) {
-				var boatOtherVarTag = $"DOCK_{i}_CONVERTED";
-				TriggerEffect_QuestVarSet(boatOtherVarTag, 2);
+				var dockVarTag = $"DOCK_{i}_CONVERTED";
+				TriggerEffect_QuestVarSet(dockVarTag, 2);
 			}
 		}
 	}
@@ -605,7 +605,7 @@ public partial class RMScript : RandomMap {
 		var deployArmyID = CreateArmy(m_HumanPlayerID, deployArmyTag);
 
 		// First trigger converts the deployed army
-		var reboostEffectIndex = CreateTrigger($"DEBOOST_DOCK_{nDockIndex}", false, true, false, 4, false, false);
+		var deboostTriggerID = CreateTrigger($"DEBOOST_DOCK_{nDockIndex}", false, true, false, 4, false, false);
 			// When another dock is claimed, any units already deployed from this dock are handed
 			// to the ally player. The tag is shared with Setup_SpeedBoost on purpose: each dock
 			// uses only one of the two helpers.
@@ -613,12 +613,12 @@ public partial class RMScript : RandomMap {
 		   TriggerEffect_ArmyConvert(m_HumanPlayerID, deployArmyID, m_AllyPlayerID);
 
 		// Second trigger actually deploys the units
-		var boosterEffectIndex = CreateTrigger($"BOOST_DOCK_{nDockIndex}", true, true, false, 4, false, false);
+		var boostTriggerID = CreateTrigger($"BOOST_DOCK_{nDockIndex}", true, true, false, 4, false, false);
 		    // The count travels as a string and is parsed with the invariant culture, so only
 		    // plain integer text such as "3" is valid. Anything else throws while the map is being
 		    // built.
 		    TriggerEffect_ArmyDeploy(m_HumanPlayerID, deployArmyID, strUnitType, strSpawnLoc, int.Parse(strUnitCount, CultureInfo.InvariantCulture), "true");
-			TriggerEffect_FireEvent(reboostEffectIndex);
+			TriggerEffect_FireEvent(deboostTriggerID);
 
 		// This is the same exclusive-claim pattern as the speed boost. Only the first dock whose
 		// var becomes 1 pays out, because all the others are switched to 2.
@@ -629,7 +629,7 @@ public partial class RMScript : RandomMap {
 				TriggerEffect_QuestVarSet(dockVarTag, 2);
 			}
 		}
-		return boosterEffectIndex;
+		return boostTriggerID;
 	}
 
 	public Dictionary<string, TerrainData> terrainList = new Dictionary<string, TerrainData>();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public partial class RMScript : RandomMap
 {
     private bool isMapSkirmish;
-    private bool isTerrainPickerInitalized;
+    private bool isTerrainPickerInitialized;
     private TerrainData selectedData;
     private string region;
     private string questMapSize;
@@ -67,7 +67,7 @@ public partial class RMScript : RandomMap
             if (teamIndex < 0)
                 continue;
 
-            //Note: ExternalObjectGetData refers to Protoy or Entity Name, not any data.
+            //Note: ExternObjGetData refers to Proto or Entity Name, not any data.
             data = ExternObjGetData(i);
             if (data == "")
                 continue;
