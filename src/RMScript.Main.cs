@@ -575,11 +575,10 @@ public partial class RMScript : RandomMap {
 			// sets. Claiming a different dock therefore reverses this dock's speed gain.
 			TriggerCondition_QuestVarCheck(dockConversionTag, "==", 2);
 
-		var negativeSpeedBoost = nBoostValue * -1f;
-		TriggerEffect_ModifyProtounit(m_HumanPlayerID, strUnitType, ModifyProtoUnitFields.Speed, negativeSpeedBoost);
+		TriggerEffect_ModifyProtounit(m_HumanPlayerID, strUnitType, ModifyProtoUnitFields.Speed, -nBoostValue);
 
 		var boatSpeedUpTriggerTag = $"BOOST_DOCK_{nDockIndex}";
-		var boatSpeedUpTriggerID = CreateTrigger(boatSpeedUpTriggerTag, true, true, false, 4, false, false);
+		CreateTrigger(boatSpeedUpTriggerTag, true, true, false, 4, false, false);
 			TriggerEffect_ModifyProtounit(m_HumanPlayerID, strUnitType, ModifyProtoUnitFields.Speed, nBoostValue);
 			TriggerEffect_ArmyFlash(m_HumanPlayerID, nTransportArmyID, 5f);
 			// This arms the matching debuff trigger in advance, so it can react once another dock

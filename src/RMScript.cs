@@ -75,7 +75,6 @@ public partial class RMScript : RandomMap
             objectCount = ExternObjGetCount(i);
 
             // Gather constraints
-            tempConstraintList = null;
             // TryGetValue sets the list to null when the area has no constraints, and the null
             // checks below rely on that.
             mQuestTargetConstraints.TryGetValue(areaName, out tempConstraintList);
@@ -100,11 +99,9 @@ public partial class RMScript : RandomMap
                 // it stays listed if AddItem below fails.
                 objectSet.ObjectList.Add(name, tempObj);
 
-                bool bUseQuestTargetIndicator = false;
                 if (objectCount > 0)
                 {
-                    bUseQuestTargetIndicator = ExternObjGetUseQuestTargetIndicator(i);
-                    if (bUseQuestTargetIndicator)
+                    if (ExternObjGetUseQuestTargetIndicator(i))
                         tempObj.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
 
                     // One item of the proto per definition. objectCount decides how many copies
@@ -144,17 +141,13 @@ public partial class RMScript : RandomMap
                 // zero or less is registered but never placed.
                 objectSet.GroupingList.Add(name, tempObj);
 
-                bool bRotateUnitOrientations = false;
                 if (objectCount > 0)
                 {
                     if (questTargetClass != null)
                         tempObj.AddToClass(questTargetClass);
 
-					GroupingRotationType rotationType = ExternObjGetGroupingRotationType(i);
-					tempObj.SetRotationType(rotationType);
-
-                    bRotateUnitOrientations = ExternObjGetGroupingRotateUnitOrientations(i);
-                    tempObj.SetRotateUnitOrientations(bRotateUnitOrientations);
+                    tempObj.SetRotationType(ExternObjGetGroupingRotationType(i));
+                    tempObj.SetRotateUnitOrientations(ExternObjGetGroupingRotateUnitOrientations(i));
 
                     if (tempConstraintList != null)
                     {
