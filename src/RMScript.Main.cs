@@ -97,13 +97,13 @@ public partial class RMScript : RandomMap {
 		}
 
 		// Create a condition that prevents spawning if we have too many active AI troops
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 
 		// Create a condition that prevents expired triggers from firing
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
 		// Deploy from unspawnable army - prevent the diplomacy lock while also spawning in the units
-		TriggerEffect_ArmyDeploy(playerID, deploymentArmyID, strDeployUnit, strLastObjectLoc, 1, "true");
+		TriggerEffect_ArmyDeploy(playerID, deploymentArmyID, strDeployUnit, strLastObjectLoc, 1, strSpawnFromConst);
 
 		// Create the effect that starts the camp movement
 		if (campMoveTriggerID > -1) {
@@ -227,7 +227,7 @@ public partial class RMScript : RandomMap {
 		}
 
 		// Create a condition that prevents spawning if we have too many active AI troops
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 
 		// Create a condition that prevents expired triggers from firing
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
