@@ -344,8 +344,9 @@ public partial class RMScript : RandomMap {
 
 		// Setup the first set of enemies
 		CreateTrigger("OBSTACLE_MANAGER", true, true);
-		// The 50% maze patrol and the wall branches set quest vars inside OBSTACLE_MANAGER. They
-		// appear to signal which prebuilt obstacles to remove.
+		// The 50% maze patrol and the wall branches set quest vars in the current trigger:
+		// OBSTACLE_MANAGER, or the maze patrol's spawn trigger once that is made. Both run at the
+		// start. The vars appear to signal which prebuilt obstacles to remove.
 		if (RandInt(1, 100) <= 50) {
 			TriggerEffect_QuestVarSet("DELETE_MAZE_PATROL", 1);
 			SetupEnemySpawn("479,0,303", "446,0,283", "413,0,271", "465,0,351", "430,0,338", "398,0,315", false);
